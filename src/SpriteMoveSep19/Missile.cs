@@ -1,0 +1,88 @@
+using System;
+using Microsoft.Xna.Framework;
+
+namespace SpriteMoveSep19
+{
+    /// <summary>
+    /// Rotation and calcAngle are both in degrees. The constant 57.29577951308232 is 180/π.
+    /// </summary>
+    class Missile : SceneObject
+    {
+
+        const float TURN_SPEED = 4.0f;
+        const float MAX_DISTANCE = 0;
+
+        Vector2 endPos = new Vector2();
+        Vector2 firstPos;
+        float ANGLE_OFFSET = 30;
+
+        Random r = new Random();
+
+        public Missile(Game game, string textureName, Camera camera, float direction, Vector2 startPos, Vector2 _endPos)
+            : base(game, textureName, new Vector2(100, 100), camera, "")
+        {
+           
+            scale = 0.3f;
+            position = startPos;
+            firstPos = startPos; 
+            // r.Next(-2, 2) returns -2 to 1, so the starting offset is -60, -30, 0 or +30 degrees.
+            rotation = direction + (ANGLE_OFFSET * r.Next(-2, 2));
+            velocity = 5f;
+
+            endPos = _endPos;
+
+        }
+
+        public override void Initialize()
+        {
+
+            base.Initialize();
+        }
+        public override void LoadContent()
+        {
+
+            base.LoadContent();
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            ChaseFire(endPos);
+
+            // With MAX_DISTANCE at 0, isAlive goes false only when the missile sits exactly on
+            // endPos.
+            if (Vector2.Distance(endPos, position) <= MAX_DISTANCE)
+            {
+                isAlive = false;
+            }
+
+            base.Update(gameTime);
+        }
+
+        private void ChaseFire(Vector2 Target)
+        {
+            float m_Angle = calcAngle(Target);
+
+            // The turn is a fixed 4-degree step compared on raw degree values. Near the target
+            // angle, rotation alternates around it.
+            if(rotation <= m_Angle)
+            {
+                rotation = rotation + TURN_SPEED;
+            }
+            else
+            {
+                rotation = rotation - TURN_SPEED; 
+            }
+
+            
+        }
+
+        private float calcAngle(Vector2 point)
+        {
+            float yValue = point.Y - position.Y;
+            float xValue = point.X - position.X;
+            float turn = (float)(Math.Atan2(yValue, xValue) * 57.29577951308232);
+
+            return turn;
+        }
+    }
+}
