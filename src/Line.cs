@@ -17,7 +17,7 @@ public static class Line
 
     public static void DrawLine(Game game, SpriteBatch batch, Color color,
                                 Vector2 startPoint, Vector2 endPoint,
-                                float thinkness, float Layer)
+                                float thinkness, float Layer = 0.0f)
     {
         // ContentManager caches loaded assets, so repeated calls reuse the same texture.
         pixelTexture = game.Content.Load<Texture2D>("Images/particle");

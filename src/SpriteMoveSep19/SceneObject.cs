@@ -45,7 +45,7 @@ namespace SpriteMoveSep19
             // Texture name
             game = _game;
             textureName = _textureName;
-            texture = game.Content.Load<Texture2D>("content/building1");
+            texture = game.Content.Load<Texture2D>("Content/building1");
             camera = _camera;
             position = Position;
             bgEffect = game.Content.Load<SoundEffect>("sound/TankFire");
@@ -58,7 +58,7 @@ namespace SpriteMoveSep19
         public SceneObject(Game game, Camera _camera)
         {
             // textureName has not been set at this point, so the path is built from a null name.
-            texture = game.Content.Load<Texture2D>("content/" + textureName);    //loads the texture based upon the string text passed in alone
+            texture = game.Content.Load<Texture2D>("Content/" + textureName);    //loads the texture based upon the string text passed in alone
             camera = _camera;
         }
 
@@ -68,7 +68,7 @@ namespace SpriteMoveSep19
         }
         public virtual void LoadContent()
         {
-            texture = game.Content.Load<Texture2D>("content/" + textureName);    //loads the texture based upon the string text passed in alone
+            texture = game.Content.Load<Texture2D>("Content/" + textureName);    //loads the texture based upon the string text passed in alone
             origin.X = texture.Width / 2;   //updates origin in for the rotation, position
             origin.Y = texture.Height / 2;
         }

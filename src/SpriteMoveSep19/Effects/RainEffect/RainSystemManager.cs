@@ -19,7 +19,7 @@ namespace SpriteMoveSep19.Effects.RainEffect
         //Position  of the cloud
         Vector2 position;
         //List of raindrops that the system generates
-        List<RainDrop> listOfRainDrops = new List<RainDrop>();
+        List<RainDropPart> listOfRainDrops = new List<RainDropPart>();
 
     }
 }
