@@ -11,14 +11,14 @@ namespace SpriteMoveSep19 {
 	/// </summary>
 	static class Circle {
 		/// <summary>
-		/// Offsets from the centre, shared by every call. Points are added only while Count is
-		/// below circleSmothness.
+		/// Offsets from the centre, rebuilt by every call from its own radius and smoothness.
 		/// </summary>
 		private static List<Vector2> listOfPoints = new List<Vector2>();
 		public static void DrawCircle(Game game, SpriteBatch spriteBatch, Color color, float thickness, Vector2 position, float radius = 14, float circleSmothness = 16) {
 			// Degrees between neighbouring points. With a smoothness of 32 this is 11.25.
 			float angle = 360 / circleSmothness;
 			Vector2 tempVektor = Vector2.Zero;
+			listOfPoints.Clear();
 			for (int i = 0; i < circleSmothness; i++) {
 				tempVektor.X = radius * (float)Math.Cos(MathHelper.ToRadians(angle * i));
 				tempVektor.Y = radius * (float)Math.Sin(MathHelper.ToRadians(angle * i));
