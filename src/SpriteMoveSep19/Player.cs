@@ -193,8 +193,8 @@ namespace SpriteMoveSep19
                         position = b.position;
                 }
             }
-            // Saved here so the next frame can detect press edges.
-            oldState = state;
+            // Saved here so the next frame can detect press edges. oldState is saved at the end
+            // of UpdateInput, which the E key's edge check reads first.
             oldMouseState = mouseState;
             angle = calcAngle(worldPosition);
             // Keeps the player inside the 10000 by 10000 area that UIManager gives the minimap.
@@ -208,6 +208,8 @@ namespace SpriteMoveSep19
 
         public override void Draw(SpriteBatch spriteBatch)
         {
+            // Smoke first, so it lies under the player.
+            PS.Draw(spriteBatch);
             // Additive green ring of radius 130 around the player, drawn in world space.
             spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.Additive, null, null, null, null, camera.transformMatrix);
             Circle.DrawCircle(game, spriteBatch, Color.Green, 10, position, 130, 32);
@@ -222,9 +224,9 @@ namespace SpriteMoveSep19
 
             // HUD text and crosshair are drawn without the camera, so they stay fixed on screen.
             spriteBatch.Begin();
-            spriteBatch.DrawString(font, "Kills :" + Kills, new Vector2(1450, 10), Color.DarkGreen);
-            spriteBatch.DrawString(font, "Score:" + Score, new Vector2(1450, 60), Color.DarkGreen);
-            spriteBatch.DrawString(font, "Lives:" + Lives, new Vector2(1450, 100), Color.DarkGreen);
+            spriteBatch.DrawString(font, "Kills :" + Kills, new Vector2(1080, 10), Color.DarkGreen);
+            spriteBatch.DrawString(font, "Score:" + Score, new Vector2(1080, 60), Color.DarkGreen);
+            spriteBatch.DrawString(font, "Lives:" + Lives, new Vector2(1080, 100), Color.DarkGreen);
             spriteBatch.Draw(crossH, new Vector2((int)mousPos.X - crossH.Width / 2, (int)mousPos.Y - crossH.Height / 2), Color.White);
             spriteBatch.End();
 
@@ -299,7 +301,8 @@ namespace SpriteMoveSep19
             }
             // Debuffs block E but being in a bus does not, so the same key also leaves the bus.
             // Boarding needs a bus within 100 units that is stopped to serve.
-            if(state.IsKeyDown(Keys.E) && (m_pukes == false && m_fellOver == false))
+            // One press toggles once: the key must have been up on the previous frame.
+            if(state.IsKeyDown(Keys.E) && oldState.IsKeyDown(Keys.E) == false && (m_pukes == false && m_fellOver == false))
             {
                 foreach (Bus b in m_listOfBuses)
                 {

@@ -21,6 +21,7 @@ namespace SpriteMoveSep19
         List<Police> ListOfEnemies = new List<Police>();
         List<beer> listOfBeer = new List<beer>();
         int countOfDeadEnemies = 0;
+        int countOfRemovedEnemies = 0;
         int AmountOfTiles = 2;
 
         List<ElictricOrb> orbList = new List<ElictricOrb>();
@@ -44,6 +45,7 @@ namespace SpriteMoveSep19
 
         List<Bus> m_buses = new List<Bus>();
         ParticleSystem PS;
+        UIManager uiManager;
 
         public bool Play = false;
 
@@ -113,6 +115,10 @@ namespace SpriteMoveSep19
                 ListOfEnemies.Add(new Police(game, temp, this.camera));
 
             }
+
+            uiManager = new UIManager(game, ListOfEnemies);
+            uiManager.Initalize();
+            uiManager.LoadContent();
 
             foreach(Vector2 i in MapManager.pickupList())
             {
@@ -234,6 +240,7 @@ namespace SpriteMoveSep19
             PS.camera = camera;
             camera.MoveCamera(clampCameraPosition);
             UpdateBulletCollision(gameTime);
+            uiManager.Update(gameTime, Player, ListOfEnemies);
 
             // Reset happens whenever health is at or below zero. The game ends only when Lives is
             // exactly 0.
@@ -354,24 +361,25 @@ namespace SpriteMoveSep19
                 }
             }
 
-            // The count is rebuilt every frame from killed enemies still in the list. For example,
-            // 3 such enemies give Kills 3 and Score 300.
+            // Killed enemies still in the list are counted afresh every frame; those whose
+            // explosion is over leave the list below and move to countOfRemovedEnemies. For
+            // example, 1 still listed and 2 removed give Kills 3 and Score 300.
             foreach (Police p in ListOfEnemies)
             {
                 Police m_monster = p;
 
-                if (m_monster.isKilled == true)
+                if (m_monster.isKilled == true && !m_monster.explosionIsOver)
                 {
                     countOfDeadEnemies += 1;
                 }
             }
 
-            // A dead enemy stays listed until its explosion finishes, and until then it still
-            // counts toward Kills.
+            // A dead enemy stays listed until its explosion finishes.
             for (int i = ListOfEnemies.Count - 1; i > -1; i--)
             {
                 if (!ListOfEnemies[i].isAlive && ListOfEnemies[i].explosionIsOver)
                 {
+                    countOfRemovedEnemies += 1;
                     ListOfEnemies.RemoveAt(i);
                 }
 
@@ -397,8 +405,8 @@ namespace SpriteMoveSep19
             // This is stored after the laser checks so that next frame can detect a new press.
             oldMouseState = mouse;
 
-            Player.Kills = countOfDeadEnemies;
-            Player.Score = (countOfDeadEnemies * 100);
+            Player.Kills = countOfDeadEnemies + countOfRemovedEnemies;
+            Player.Score = (Player.Kills * 100);
             countOfDeadEnemies = 0;
            
         }
@@ -449,6 +457,8 @@ namespace SpriteMoveSep19
              {
                  b.Draw(spriteBatch);
              }
+
+             uiManager.Draw(spriteBatch);
 
         }
     }

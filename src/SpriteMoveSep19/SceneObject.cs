@@ -103,7 +103,8 @@ namespace SpriteMoveSep19
             
             if (isAlive)
             {
-                
+                // The matrix already holds the scale, rotation and position.
+                spriteBatch.Draw(texture, Vector2.Zero, null, Color.White, 0f, origin, 1f, SpriteEffects.None, 0);
             }
 
             spriteBatch.End();
