@@ -374,7 +374,8 @@ namespace SpriteMoveSep19
                 }
             }
 
-            // A dead enemy stays listed until its explosion finishes.
+            // A dead enemy stays listed until its explosion finishes, and until then it still
+            // counts toward Kills.
             for (int i = ListOfEnemies.Count - 1; i > -1; i--)
             {
                 if (!ListOfEnemies[i].isAlive && ListOfEnemies[i].explosionIsOver)
