@@ -213,7 +213,7 @@ namespace SpriteMoveSep19.Tests
                 object miniMap = Get<object>(Get<object>(scene, "uiManager"), "miniMap");
                 List<Vector2> dots = Get<List<Vector2>>(miniMap, "MiniMapObjectPositionList");
 
-                for (int frames = 1; frames <= 2; frames++)
+                for (int round = 0; round < 2; round++)
                 {
                     f.Step(scene, 30);
                     // 10000 world units over 266 by 225 pixels gives whole scales of 37 and 44,
