@@ -346,8 +346,8 @@ namespace SpriteMoveSep19
             HP.healthAmount = 100;
         }
         /// <summary>
-        /// Keeps the caller's list itself. Until this is called the list is null, and pressing E or
-        /// riding a bus iterates it.
+        /// Keeps the caller's list itself. Scene calls this before each Player.Update, since
+        /// pressing E or riding a bus iterates the list.
         /// </summary>
         public void UpdateBuses(List<Bus> buses)
         {

@@ -209,8 +209,8 @@ namespace SpriteMoveSep19
             Vector2 clampCameraPosition = new Vector2(MathHelper.Clamp(Player.position.X, 0.0f + cameraHalfWidth, sceneSize.Width - cameraHalfWidth),
                 MathHelper.Clamp(Player.position.Y, 0.0f + cameraHalfHeight, sceneSize.Height - cameraHalfHeight));
 
-            Player.Update(gameTime);
             Player.UpdateBuses(m_buses);
+            Player.Update(gameTime);
 
             foreach(Police enemy in ListOfEnemies)
             {

@@ -84,6 +84,22 @@ namespace SpriteMoveSep19.Tests
         }
 
         [Fact]
+        public void EHeldThroughLoadingLetsTheLevelsFirstFramesRun()
+        {
+            f.Run(() =>
+            {
+                // Held since the menu, E is a fresh press on the level's first frame.
+                PressKeys(Keys.E);
+                f.StartLevel();
+                f.Frame();
+                f.Frame();
+
+                Assert.Equal("Playing", State());
+                Assert.False(Get<Player>(Get<Scene>(f.Game, "levelOne"), "Player").m_inABus);
+            });
+        }
+
+        [Fact]
         public void ThePauseButtonHoldsTheLevelUntilResume()
         {
             f.Run(() =>
