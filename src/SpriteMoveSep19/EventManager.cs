@@ -16,7 +16,11 @@ namespace SpriteMoveSep19
         /// The zoom at which the bottle bar is full (zoom / 2 gives the percent).
         /// </summary>
         const float FULL_ZOOM = 2.0f;
-        const float SOBER_SPEED = 6f;
+        /// <summary>
+        /// The distance Player.Bump pushes the player, so a building holds a sober player at its
+        /// edge.
+        /// </summary>
+        const float SOBER_SPEED = 5f;
         /// <summary>
         /// Extra top speed for each unit of zoom above sober.
         /// </summary>

@@ -203,6 +203,27 @@ namespace SpriteMoveSep19.Tests
         }
 
         [Fact]
+        public void ABuildingHoldsASoberPlayerAtItsEdge()
+        {
+            f.Run(() =>
+            {
+                Scene scene = f.NewScene();
+                CarsOf(scene).Clear();
+                Get<List<beer>>(scene, "listOfBeer").Clear();
+                Player player = PlayerOf(scene);
+                building block = Get<List<building>>(scene, "listOfbuildings")[0];
+                player.position = block.position - new Vector2(400, 0);
+                player.rotation = 0;
+
+                PressKeys(Keys.W);
+                f.Step(scene, 240);
+                // Held at top speed against it, the player gets no further in than one bump.
+                Assert.Equal(0.8f, scene.camera.CameraZoom);
+                Assert.True(Vector2.Distance(player.position, block.position) >= block.boundingCircle.Radius + player.boundingCircle.Radius - 5);
+            });
+        }
+
+        [Fact]
         public void TheMinimapDotsFollowThePoliceAndThePlayer()
         {
             f.Run(() =>
