@@ -174,11 +174,11 @@ namespace SpriteMoveSep19
             }
             previousMouseState = mouseState;
 
-            // If the thread has set Playing but isLoading is still true, LoadGame runs again on
-            // this thread.
+            // If the thread has set Playing but isLoading is still true, this waits for the thread
+            // to finish rather than loading the level a second time.
             if (gameState == GameState.Playing && isLoading == true)
             {
-                LoadGame();
+                backgroundThread.Join();
                 isLoading = false;
             }
 
@@ -322,8 +322,8 @@ namespace SpriteMoveSep19
             levelOne.loadContent();
             // Holds the loading screen for at least three more seconds.
             Thread.Sleep(3000);
-            // Playing is set before isLoading is cleared, and Update reacts to that pair by
-            // calling LoadGame again.
+            // Playing is set before isLoading is cleared; Update waits for this thread if it sees
+            // that pair.
             gameState = GameState.Playing;
 
                 isLoading = false; // Loading is done

@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
@@ -96,6 +98,28 @@ namespace SpriteMoveSep19.Tests
 
                 Assert.Equal("Playing", State());
                 Assert.False(Get<Player>(Get<Scene>(f.Game, "levelOne"), "Player").m_inABus);
+            });
+        }
+
+        [Fact]
+        public void AFrameBetweenTheLoadersLastTwoStepsWaitsForItInsteadOfLoadingAgain()
+        {
+            f.Run(() =>
+            {
+                f.StartLevel();
+                Scene level = Get<Scene>(f.Game, "levelOne");
+                Player player = Get<Player>(level, "Player");
+                // The loader has set Playing and clears isLoading a moment later.
+                Thread loader = new Thread(() => { Thread.Sleep(200); Set(f.Game, "isLoading", false); });
+                Set(f.Game, "backgroundThread", loader);
+                Set(f.Game, "isLoading", true);
+                loader.Start();
+                Stopwatch clock = Stopwatch.StartNew();
+                f.Frame();
+
+                Assert.InRange(clock.ElapsedMilliseconds, 0, 2000);
+                Assert.Same(player, Get<Player>(level, "Player"));
+                Assert.False(Get<bool>(f.Game, "isLoading"));
             });
         }
 
