@@ -83,7 +83,6 @@ class Camera
         {
             if (!oldState.IsKeyDown(Keys.R))
             {
-                // Zoom has no clamp, so repeated presses of F can reach zero or go negative.
                 zoomLevel += 0.01f; //if r key is release increase zoom by given 'const val'
             }
         }
@@ -91,7 +90,8 @@ class Camera
         {
             if (!oldState.IsKeyDown(Keys.F))
             {
-                zoomLevel -= 0.01f; //if f key is release decrease zoom by given 'const val'
+                // Zoom stays at least one step above zero, so the scene neither vanishes nor flips.
+                zoomLevel = MathHelper.Max(zoomLevel - 0.01f, 0.01f); //if f key is release decrease zoom by given 'const val'
             }
         }
         if (key.IsKeyDown(Keys.V))

@@ -135,7 +135,7 @@ class ParticleSystem
         float radius = (float)r.NextDouble() * flameSize;
         Vector2 direction = new Vector2(radius, 0);
         float angle = MathHelper.ToRadians(-r.Next(50, 160));
-        direction = Vector2.Transform(direction, Matrix.CreateRotationZ(rotation));
+        direction = Vector2.Transform(direction, Matrix.CreateRotationZ(MathHelper.ToRadians(rotation) + angle));
         particle.Direction = direction;
         particle.Acceleration.X = -particle.Direction.X; particle.Acceleration.Y = -particle.Direction.Y;
 

@@ -91,7 +91,7 @@ namespace SpriteMoveSep19
             KeyboardState state = Keyboard.GetState();
             MouseState mouseState = Mouse.GetState();
             // Inverting the camera transform maps a screen pixel to world coordinates.
-            worldPosition = Vector2.Transform(mousPos, Matrix.Invert(camera.transformMatrix));
+            worldPosition = Vector2.Transform(new Vector2(mouseState.X, mouseState.Y), Matrix.Invert(camera.transformMatrix));
             float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
             timer -= elapsedTime;
             gun.position = position;
@@ -125,18 +125,18 @@ namespace SpriteMoveSep19
                     velocity = m_speed;
                 }
 
-                // Each time the timer runs out, velocity steps 0.4 toward zero and the timer
-                // restarts.
+                // Each time the timer runs out, velocity steps 0.4 toward zero, stopping at zero,
+                // and the timer restarts.
                 if (timer < 0f)
                 {
 
                     if (velocity > 0 && velocity <= m_speed)
                     {
-                        velocity -= 0.4f;
+                        velocity = Math.Max(0f, velocity - 0.4f);
                     }
                     else if (velocity < 0)
                     {
-                        velocity += 0.4f;
+                        velocity = Math.Min(0f, velocity + 0.4f);
                     }
                     timer = TIMER;
                 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -29,9 +31,18 @@ namespace SpriteMoveSep19.Tests
                 Player player = PlayerOf(scene);
                 Vector2 start = player.position;
 
-                // Each frame moves by the clamped speed, less 0.4 on the frames the timer runs out.
                 PressKeys(Keys.W);
-                f.Step(scene, 120);
+                f.Step(scene, 60);
+                // Smoke drifts out 50 to 160 degrees anticlockwise of the heading, 0 here.
+                List<ParticleData> smoke = Get<List<ParticleData>>(Get<ParticleSystem>(player, "PS"), "smokeParticleList");
+                Assert.NotEmpty(smoke);
+                foreach (ParticleData puff in smoke)
+                {
+                    Vector2 drift = puff.Position - puff.OriginalPosition;
+                    if (drift.Length() > 0.01f) Assert.InRange(MathHelper.ToDegrees(MathF.Atan2(drift.Y, drift.X)), -160.01f, -49.99f);
+                }
+                f.Step(scene, 60);
+                // Each frame moves by the clamped speed, less 0.4 on the frames the timer runs out.
                 Vector2 before = player.position;
                 f.Step(scene, 60);
                 Assert.True(player.m_speed > 0);
@@ -52,7 +63,7 @@ namespace SpriteMoveSep19.Tests
                 f.Step(scene, 16);
                 Assert.InRange(player.velocity, -player.m_speed + 0.39f, 0f);
                 f.Step(scene, 600);
-                Assert.InRange(player.velocity, -0.4f, 0.4f);
+                Assert.Equal(0f, player.velocity);
             });
         }
 
