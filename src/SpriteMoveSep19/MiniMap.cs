@@ -35,10 +35,10 @@ namespace SpriteMoveSep19
             miniMapRec = new Rectangle(10, 10,
                 miniMapWidth,
                 miniMapHeight);
-            // Both operands are int, so the scale is a whole number. A 10000-wide scene over 266
-            // pixels gives 37, and 10000 over 225 gives 44.
-            XScale = SceneSize.Width / miniMapWidth;
-            YScale = SceneSize.Height / miniMapHeight;
+            // The scale is kept fractional, so the whole scene fits the panel. A 10000-wide scene
+            // over 266 pixels gives about 37.6, and 10000 over 225 about 44.4.
+            XScale = (float)SceneSize.Width / miniMapWidth;
+            YScale = (float)SceneSize.Height / miniMapHeight;
             rec = miniMapRec;
             SortNewList(enemyList);
         }

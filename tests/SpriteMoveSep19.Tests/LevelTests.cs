@@ -237,12 +237,13 @@ namespace SpriteMoveSep19.Tests
                 for (int round = 0; round < 2; round++)
                 {
                     f.Step(scene, 30);
-                    // 10000 world units over 266 by 225 pixels gives whole scales of 37 and 44,
-                    // and the panel stands at (10, 10).
+                    // 10000 world units over the 266 by 225 pixel panel at (10, 10).
                     Assert.Equal(cars.Count, dots.Count);
-                    Assert.Equal(cars[0].position.X / 37 + 10, dots[0].X, 3);
-                    Assert.Equal(cars[0].position.Y / 44 + 10, dots[0].Y, 3);
-                    Assert.Equal(new Vector2(player.position.X / 37, player.position.Y / 44), Get<Vector2>(miniMap, "playerPosition"));
+                    Assert.Equal(cars[0].position.X * 266 / 10000 + 10, dots[0].X, 0.01f);
+                    Assert.Equal(cars[0].position.Y * 225 / 10000 + 10, dots[0].Y, 0.01f);
+                    Vector2 playerDot = Get<Vector2>(miniMap, "playerPosition");
+                    Assert.Equal(player.position.X * 266 / 10000, playerDot.X, 0.01f);
+                    Assert.Equal(player.position.Y * 225 / 10000, playerDot.Y, 0.01f);
                 }
             });
         }
