@@ -149,12 +149,11 @@ class ParticleSystem
         return radians;
     }
     /// <summary>
-    /// Beam particles age inside UpdateParticle, so they advance only while at least one explosion
-    /// particle exists.
+    /// Beam particles age inside UpdateParticle, alongside the explosion particles.
     /// </summary>
     public void Update(GameTime gameTime)
     {
-        if (particleList.Count > 0) UpdateParticle(gameTime);
+        if (particleList.Count > 0 || BeamParticleList.Count > 0) UpdateParticle(gameTime);
         if (smokeParticleList.Count > 0) UpdateSmokeParticle(gameTime);
         count = particleList.Count;
     }
