@@ -63,7 +63,7 @@ namespace SpriteMoveSep19
         }
 
         /// <summary>
-        /// location must differ from target, or pathToGoal stays empty. target must also be
+        /// Returns the node after location on the shortest path to target. target must be
         /// reachable, or the frontier runs out.
         /// </summary>
         public int Search(int location, int target)  // Breadth First search
@@ -108,9 +108,11 @@ namespace SpriteMoveSep19
             // Marks are reset so the next Search starts with every node unvisited.
             ClearNodes();
 
-
-
-            return pathToGoal[pathToGoal.Count - 1];
+            // Walks the predecessor links back from the target to the step taken from location.
+            int step = Target;
+            while (step != location && nodes[step].getPrev() != location)
+                step = nodes[step].getPrev();
+            return step;
         }
     }
 }

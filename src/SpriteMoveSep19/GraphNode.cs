@@ -32,5 +32,8 @@ namespace SpriteMoveSep19 {
 		public void setPrev(int c) {
 			prev = c;
 		}
+		public int getPrev() {
+			return prev;
+		}
 	}
 }
