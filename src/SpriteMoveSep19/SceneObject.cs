@@ -57,8 +57,10 @@ namespace SpriteMoveSep19
         }
         public SceneObject(Game game, Camera _camera)
         {
-            // textureName has not been set at this point, so the path is built from a null name.
-            texture = game.Content.Load<Texture2D>("Content/" + textureName);    //loads the texture based upon the string text passed in alone
+            // No texture name is given, so like the other constructor this loads a fixed texture
+            // until LoadContent loads the one textureName names.
+            this.game = game;
+            texture = game.Content.Load<Texture2D>("Content/building1");
             camera = _camera;
         }
 
@@ -81,9 +83,8 @@ namespace SpriteMoveSep19
             position.X += velocity * (float)Math.Cos(MathHelper.ToRadians(rotation));
             position.Y += velocity * (float)Math.Sin(MathHelper.ToRadians(rotation));
 
-            // The circle is rebuilt every update from the current position; unlike the first
-            // constructor, it ignores scale.
-            boundingCircle = new BoundingCircle(position, texture.Width / 2);
+            // The circle is rebuilt every update from the current position and scale.
+            boundingCircle = new BoundingCircle(position, texture.Width / 2 * scale);
 
             // Scale first, then rotate, then translate, so the sprite turns about its own origin
             // before being placed in the world.
