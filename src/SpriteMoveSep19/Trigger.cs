@@ -83,6 +83,7 @@ namespace SpriteMoveSep19
                 }
                 if(typeIs == TriggerType.multiple)
                 {
+                    isOnce = true;
                     Message = savedMessage;
                 }
             }
@@ -106,8 +107,8 @@ namespace SpriteMoveSep19
         public override void Draw(SpriteBatch spriteBatch)
         {
             batch.Begin(SpriteSortMode.BackToFront, null, null, null, null, null, camera.transformMatrix);
-            // Only the once type ever sets isOnce, and it stays true afterwards. So text draws
-            // only for that type, whenever the target is inside.
+            // Either type sets isOnce on its first trigger, and it stays true afterwards. So text
+            // draws whenever the target is inside.
             if(isTriggered && isOnce)
             {
                 batch.DrawString(font, Message, position, color);

@@ -81,5 +81,26 @@ namespace SpriteMoveSep19.Tests
                 }
             });
         }
+
+        [Fact]
+        public void ATriggerOfEitherTypeShowsItsMessageWhileItsTargetIsInside()
+        {
+            f.Run(() =>
+            {
+                Camera camera = new Camera(f.Game.GraphicsDevice.Viewport, 10000, 10000, 1, new Vector2(640, 512));
+                SceneObject target = new SceneObject(f.Game, "Police", Vector2.Zero, camera, "");
+                foreach (TriggerType type in new[] { TriggerType.once, TriggerType.multiple })
+                {
+                    Trigger trigger = new Trigger(f.Game, new Vector2(640, 512), camera, 100, type, "Hello", Color.White, 0);
+                    trigger.targetObject(target);
+                    foreach (bool inside in new[] { true, false })
+                    {
+                        target.bounds = new Rectangle(inside ? 630 : 2000, 500, 10, 10);
+                        trigger.Update(f.Tick());
+                        Assert.Equal(inside, Render(trigger.Draw).Any(pixel => pixel != Color.Black));
+                    }
+                }
+            });
+        }
     }
 }
