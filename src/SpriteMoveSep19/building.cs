@@ -98,8 +98,8 @@ namespace SpriteMoveSep19
         }
 
         /// <summary>
-        /// Pushes the building 5 units directly away from otherObjectPos. Example: if the other
-        /// object is straight above, Y grows by 5.
+        /// Pushes the building, its animation and its circle 5 units directly away from
+        /// otherObjectPos. Example: if the other object is straight above, Y grows by 5.
         /// </summary>
         public void Bump(Vector2 otherObjectPos) {
             //calculate angle
@@ -110,6 +110,8 @@ namespace SpriteMoveSep19
 
             resultVector.Y -= (float)Math.Sin(angle) * 5;
             position += resultVector;
+            buildingAnimation.Position = position;
+            boundingCircle.Position = position;
         }
     }
 }
