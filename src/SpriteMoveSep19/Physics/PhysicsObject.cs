@@ -37,6 +37,8 @@ namespace SpriteMoveSep19.Physics
             float TIMER = (float)gameTime.ElapsedGameTime.TotalSeconds;
             timer -= TIMER;
 			CalcForce();
+            // One-shot forces act on a single update.
+            ListOfForces.Clear();
             
 			velocity = forcesCombined.Length();
 			airFriction = new Friction(0.6f, velocity);
