@@ -10,7 +10,7 @@ namespace SpriteMoveSep19
     {
 
         const float TURN_SPEED = 4.0f;
-        const float MAX_DISTANCE = 0;
+        const float MAX_DISTANCE = 5;
 
         Vector2 endPos = new Vector2();
         Vector2 firstPos;
@@ -48,8 +48,8 @@ namespace SpriteMoveSep19
         {
             ChaseFire(endPos);
 
-            // With MAX_DISTANCE at 0, isAlive goes false only when the missile sits exactly on
-            // endPos.
+            // MAX_DISTANCE is one step at velocity 5, so isAlive goes false within the last step
+            // to endPos.
             if (Vector2.Distance(endPos, position) <= MAX_DISTANCE)
             {
                 isAlive = false;
@@ -62,9 +62,9 @@ namespace SpriteMoveSep19
         {
             float m_Angle = calcAngle(Target);
 
-            // The turn is a fixed 4-degree step compared on raw degree values. Near the target
-            // angle, rotation alternates around it.
-            if(rotation <= m_Angle)
+            // The turn is a fixed 4-degree step toward the target angle the short way round.
+            // Near the target angle, rotation alternates around it.
+            if(MathHelper.WrapAngle(MathHelper.ToRadians(m_Angle - rotation)) >= 0)
             {
                 rotation = rotation + TURN_SPEED;
             }
