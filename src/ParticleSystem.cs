@@ -185,8 +185,6 @@ class ParticleSystem
             float invAge = 1.0f - relativeAge;
             // Fades from opaque yellow to transparent red. Only the beam draw uses modColor.
             particle.modColor = new Color(new Vector4(1, invAge, 0, invAge));
-            Vector2 positionFromOrigin = particle.Position - particle.OriginalPosition;
-            float distance = positionFromOrigin.Length();
 
             smokeParticleList[i] = particle;
         }
@@ -214,8 +212,6 @@ class ParticleSystem
 
                 float invAge = 1.0f - relativeAge;
                 particle.modColor = new Color(new Vector4(1, invAge, 0, invAge));
-                Vector2 positionFromOrigin = particle.Position - particle.OriginalPosition;
-                float distance = positionFromOrigin.Length();
 
                 particleList[i] = particle;
             }
@@ -240,8 +236,6 @@ class ParticleSystem
 
                 float invAge = 1.0f - relativeAge;
                 particle.modColor = new Color(new Vector4(1, invAge, 0, invAge));
-                Vector2 positionFromOrigin = particle.Position - particle.OriginalPosition;
-                float distance = positionFromOrigin.Length();
 
                 BeamParticleList[i] = particle;
             }

@@ -75,8 +75,6 @@ namespace SpriteMoveSep19
             bgEffect = Content.Load<SoundEffect>("sound/MenuSound");
             instance = bgEffect.CreateInstance();
             instance.IsLooped = true; // Play the sound forever
-
-            Vector2 forward = MathPhisics.AngleToDirectionVector(MathHelper.ToRadians(90));
         }
 
         /// <summary>

@@ -55,10 +55,7 @@ namespace SpriteMoveSep19
 
         public Vector2 getNodePos(int c) //Gets position of the node from a refrenced int 
         {
-           Vector2 temp;
-           temp = nodes[c].getPos();
-
-           return temp;
+           return nodes[c].getPos();
         
         }
 
@@ -68,7 +65,6 @@ namespace SpriteMoveSep19
         /// </summary>
         public int Search(int location, int target)  // Breadth First search
         {
-            int Target = target;
             int myPos = location;
 
             List<int> frontier = new List<int>();
@@ -80,7 +76,7 @@ namespace SpriteMoveSep19
 
             
 
-            while( myPos != Target)
+            while( myPos != target)
             {
                 foreach(int i in nodes[myPos].getConnectors())
                 {
@@ -109,7 +105,7 @@ namespace SpriteMoveSep19
             ClearNodes();
 
             // Walks the predecessor links back from the target to the step taken from location.
-            int step = Target;
+            int step = target;
             while (step != location && nodes[step].getPrev() != location)
                 step = nodes[step].getPrev();
             return step;

@@ -12,11 +12,7 @@ namespace SpriteMoveSep19
         public static Vector2 AngleToDirectionVector(float angleInRadians)
         {
             Vector2 forwardDirection = new Vector2(0, -1);
-            Matrix rotation;
-            Vector2 rotatedDirection;
-            rotation = Matrix.CreateRotationZ(angleInRadians);
-            rotatedDirection = Vector2.Transform(forwardDirection, rotation);
-            return rotatedDirection;
+            return Vector2.Transform(forwardDirection, Matrix.CreateRotationZ(angleInRadians));
         }
 
         /// <summary>
@@ -24,8 +20,7 @@ namespace SpriteMoveSep19
         /// </summary>
         public static float AngleBetweenTwoPoints2D(Vector2 first, Vector2 second)
         {
-            float returnAngle = (float)Math.Atan2(second.Y - first.Y, second.X - first.X);
-            return returnAngle;
+            return (float)Math.Atan2(second.Y - first.Y, second.X - first.X);
         }
     }
 

@@ -110,9 +110,7 @@ namespace SpriteMoveSep19
 
             foreach(Vector2 i in MapManager.getEnemyPos())
             {
-                Vector2 temp;
-                temp = i;
-                ListOfEnemies.Add(new Police(game, temp, this.camera));
+                ListOfEnemies.Add(new Police(game, i, this.camera));
 
             }
 
@@ -122,20 +120,12 @@ namespace SpriteMoveSep19
 
             foreach(Vector2 i in MapManager.pickupList())
             {
-                Vector2 temp;
-                temp = i;
-                listOfBeer.Add(new beer(game, temp, this.camera));
+                listOfBeer.Add(new beer(game, i, this.camera));
             }
 
      
-            int first;
-            int second;
-
-            first = 2;
-            second = 7;
-
             // Positions are in 500-unit grid steps. (2, 7) * 500 puts the bus at (1000, 3500).
-            m_buses.Add(new Bus(game, new Vector2(first, second) * 500, camera));
+            m_buses.Add(new Bus(game, new Vector2(2, 7) * 500, camera));
             List<BusNode> list = new List<BusNode>();
             list.Add(new BusNode(1 * 500, 7 * 500, false));
             list.Add(new BusNode(1 * 500, 9 * 500, false));
@@ -155,9 +145,7 @@ namespace SpriteMoveSep19
 
             foreach (Vector2 i in MapManager.getBuildingPos())
             {
-                Vector2 temp;
-                temp = i;
-                listOfbuildings.Add(new building(game, temp, this.camera));
+                listOfbuildings.Add(new building(game, i, this.camera));
             }
 
             foreach (Police p in ListOfEnemies)
@@ -272,11 +260,9 @@ namespace SpriteMoveSep19
             {
                 foreach (Police enemy in ListOfEnemies)
                 {
-                    Police m_enemy = enemy;
-
-                    if (m_enemy.boundingCircle.Intersects(b.position))
+                    if (enemy.boundingCircle.Intersects(b.position))
                     {
-                        m_enemy.HP.Damage(5);
+                        enemy.HP.Damage(5);
                         b.isAlive = false;
                         PS.AddExplosion(b.position, 30, 17, 600, gameTime);
                         MetalHitEffectInstance.Play();
@@ -298,21 +284,18 @@ namespace SpriteMoveSep19
 
             foreach (Police p in ListOfEnemies)
             {
-                Police m_monster = p;
                 foreach (building b in listOfbuildings)
                 {
-                    building m_build = b;
-
-                    if (m_monster.boundingCircle.Intersects(m_build.boundingCircle))
+                    if (p.boundingCircle.Intersects(b.boundingCircle))
                     {
-                        m_monster.Bump(m_build.position); //enemy bump building
+                        p.Bump(b.position); //enemy bump building
                     }
                 }
 
-                    if (m_monster.boundingCircle.Intersects(Player.boundingCircle))
+                    if (p.boundingCircle.Intersects(Player.boundingCircle))
                     {
-                        m_monster.Bump(Player.position); //enemy bump player
-                        Player.Bump(m_monster.position);   //player bump enemy
+                        p.Bump(Player.position); //enemy bump player
+                        Player.Bump(p.position);   //player bump enemy
                         // Contact costs 1 health for every frame the circles overlap.
                         Player.HP.healthAmount -= 1;
                     }
@@ -322,7 +305,7 @@ namespace SpriteMoveSep19
                         // A laser hit needs Player.worldPosition inside the enemy circle and a
                         // fresh left press, meaning the button was up last frame. It also needs
                         // the heat bar to allow firing.
-                        if (m_monster.boundingCircle.Intersects(Player.worldPosition))
+                        if (p.boundingCircle.Intersects(Player.worldPosition))
                         {
                             if (mouse.LeftButton == ButtonState.Pressed)
                             {
@@ -330,9 +313,9 @@ namespace SpriteMoveSep19
                                 {
                                     if(Player.heatBar.canFire)
                                     {
-                                        orbList.Add(new ElictricOrb(game, Color.Blue, 2f, 3, m_monster.position, 200, 16));
-                                        m_monster.HP.Damage(50);
-                                        m_monster.Freeze();
+                                        orbList.Add(new ElictricOrb(game, Color.Blue, 2f, 3, p.position, 200, 16));
+                                        p.HP.Damage(50);
+                                        p.Freeze();
                                     }                             
                                 }
                              
@@ -366,9 +349,7 @@ namespace SpriteMoveSep19
             // example, 1 still listed and 2 removed give Kills 3 and Score 300.
             foreach (Police p in ListOfEnemies)
             {
-                Police m_monster = p;
-
-                if (m_monster.isKilled == true && !m_monster.explosionIsOver)
+                if (p.isKilled == true && !p.explosionIsOver)
                 {
                     countOfDeadEnemies += 1;
                 }
@@ -388,10 +369,9 @@ namespace SpriteMoveSep19
 
             foreach (building b in listOfbuildings)
             {
-                building m_build = b;
-                if (m_build.boundingCircle.Intersects(Player.boundingCircle))
+                if (b.boundingCircle.Intersects(Player.boundingCircle))
                 {
-                    Player.Bump(m_build.position);
+                    Player.Bump(b.position);
                 }
             }
 

@@ -58,20 +58,15 @@ namespace SpriteMoveSep19.Physics
 			forcesCombined = Vector2.Zero;
             // Both totals are rebuilt from their lists on every call.
             constForceCombined = Vector2.Zero;
-			Force tmpForce;
-            foreach (Force updatedList in ListOfForces)
+            foreach (Force force in ListOfForces)
             {
-                tmpForce = updatedList;
-
                 ///Combining forces.
-                forcesCombined += tmpForce.GetForce();
+                forcesCombined += force.GetForce();
             }
-            foreach (Force updatedList in ListOfConstentForces)
+            foreach (Force force in ListOfConstentForces)
             {
-                tmpForce = updatedList;
-
                 ///Combining forces.
-                constForceCombined += tmpForce.GetForce();
+                constForceCombined += force.GetForce();
             }
 
 			//What if there are no forces - means the magnitude is on the order of e^-8.
