@@ -237,21 +237,20 @@ namespace SpriteMoveSep19
         }
 
         /// <summary>
-        /// deltaX holds the Y difference and deltaY the X difference, so Atan2 gets (dy, dx) and
-        /// returns degrees. A point to the right gives 0, a point below gives 90.
+        /// Angle from the player to point, in degrees. A point to the right gives 0, a point below
+        /// gives 90.
         /// </summary>
         private float calcAngle(Vector2 point)
         {
-            float deltaX = point.Y - position.Y;
-            float deltaY = point.X - position.X;
-            float angle = (float)(Math.Atan2(deltaX, deltaY) * 180 / Math.PI);
-            return angle;
+            float deltaY = point.Y - position.Y;
+            float deltaX = point.X - position.X;
+            return (float)(Math.Atan2(deltaY, deltaX) * 180 / Math.PI);
         }
         public override void UpdateInput(GameTime gameTime)
         {
             KeyboardState state = Keyboard.GetState();
-            float TIMER = (float)gameTime.ElapsedGameTime.TotalSeconds;
-            timer -= TIMER;
+            float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            timer -= elapsedTime;
             // Steering is blocked while in a bus or under a debuff, turning 1 degree per frame.
             if (state.IsKeyDown(Keys.A) && (m_inABus == false && m_pukes == false && m_fellOver == false))
             {

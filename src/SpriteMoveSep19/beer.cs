@@ -18,22 +18,22 @@ namespace SpriteMoveSep19
     {
         static Random rand = new Random();
 
-        Texture2D buildingTexture;
+        Texture2D beerTexture;
         Animation buildingAnimation;
 
         public bool Collected = false;
 
-        int num = 0;
+        int look = 0;
 
         public beer(Game _game, Vector2 startPosition, Camera camera)
             : base(_game, "building", startPosition, camera,"") {
-            // Next(1, 6) excludes the upper bound, so num is 1 to 5.
-            num = rand.Next(1, 6);
+            // Next(1, 6) excludes the upper bound, so look is 1 to 5.
+            look = rand.Next(1, 6);
 
             game = _game;
             position = startPosition;
             scale = 2f;
-            buildingTexture = game.Content.Load<Texture2D>("Content/beer");
+            beerTexture = game.Content.Load<Texture2D>("Content/beer");
             buildingAnimation = new Animation(game.Content.Load<Texture2D>("Content/building5"), 8, 1,
                 rotation, scale, position);
             buildingAnimation.AddAnimation("light", 1);
@@ -41,9 +41,9 @@ namespace SpriteMoveSep19
             buildingAnimation.isLooping = true;
             buildingAnimation.FramePerSecond = 2;
             
-            texture = buildingTexture;
+            texture = beerTexture;
             // Width * 2 / 2 equals the width, so a 64-pixel-wide texture gives a radius of 64.
-            boundingCircle = new BoundingCircle(position, buildingTexture.Width * scale / 2);
+            boundingCircle = new BoundingCircle(position, beerTexture.Width * scale / 2);
         }
         public override void Initialize() {
             base.Initialize();
@@ -67,9 +67,9 @@ namespace SpriteMoveSep19
 
                 spriteBatch.Begin(SpriteSortMode.BackToFront, null, null, null, null, null, camera.transformMatrix);
 
-                spriteBatch.Draw(buildingTexture,
+                spriteBatch.Draw(beerTexture,
          position + origin * 1.5f,
-         new Rectangle(0, 0, buildingTexture.Width, buildingTexture.Height),
+         new Rectangle(0, 0, beerTexture.Width, beerTexture.Height),
          Color.White,
          rotation,
          origin,

@@ -22,17 +22,17 @@ namespace SpriteMoveSep19
         Texture2D buildingTexture;
         Animation buildingAnimation;
 
-        int num = 0;
+        int look = 0;
 
         public building(Game _game, Vector2 startPosition, Camera camera) : base(_game,"building",startPosition,camera,"")  {
             // Next(1, 6) yields 1 to 5, which selects Content/building1 to building5.
-            num = rand.Next(1,6);
+            look = rand.Next(1,6);
 
             game = _game;
             position = startPosition;
             scale = 9.3f;
-            buildingTexture = game.Content.Load<Texture2D>("Content/building"+num);
-            // The animation is built for every building but drawn only when num is 5.
+            buildingTexture = game.Content.Load<Texture2D>("Content/building"+look);
+            // The animation is built for every building but drawn only when look is 5.
             buildingAnimation = new Animation(game.Content.Load<Texture2D>("Content/building5"), 8, 1, 
                 rotation, scale, position);
             buildingAnimation.AddAnimation("light", 1);
@@ -60,7 +60,7 @@ namespace SpriteMoveSep19
         public override void Draw(SpriteBatch spriteBatch) {
             // The animated look gets a plain batch. The others draw the additive outline first,
             // then the sprite in a second batch.
-            if (num == 5)
+            if (look == 5)
             {
                 spriteBatch.Begin(SpriteSortMode.BackToFront, null, null, null, null, null, camera.transformMatrix);
                 buildingAnimation.Draw(spriteBatch);

@@ -76,7 +76,7 @@ namespace SpriteMoveSep19.Tests
             {
                 Scene scene = f.NewScene();
                 List<building> buildings = Get<List<building>>(scene, "listOfbuildings");
-                Assert.All(buildings, b => Assert.InRange(Get<int>(b, "num"), 1, 5));
+                Assert.All(buildings, b => Assert.InRange(Get<int>(b, "look"), 1, 5));
 
                 Vector2 block = buildings[0].position;
                 Player player = PlayerOf(scene);

@@ -93,7 +93,7 @@ namespace SpriteMoveSep19.Tests
             f.Run(() =>
             {
                 building block = new building(f.Game, new Vector2(1000, 1000), NewCamera());
-                Set(block, "num", 5);
+                Set(block, "look", 5);
                 block.Bump(new Vector2(1000, 900));
                 block.Update(f.Tick());
                 Assert.Equal(new Vector2(1000, 1005), Get<Animation>(block, "buildingAnimation").Position);

@@ -74,13 +74,13 @@ namespace SpriteMoveSep19.AiCars
         private int m_waitTime = 0;
         public override void Update(GameTime gameTime)
         {
-            Vector2 dist;
+            Vector2 direction;
             if (m_state == State.Idle)
             {
                 // Aims from the current position straight at the next node; Atan2 gives radians
                 // and rotation is kept in degrees.
-                dist = Vector2.Normalize(new Vector2(m_busNodes[m_nodeVisited + 1].m_position.X - position.X, m_busNodes[m_nodeVisited + 1].m_position.Y - position.Y));
-                rotation = (float)(Math.Atan2(dist.Y, dist.X) * 180 / Math.PI);
+                direction = Vector2.Normalize(new Vector2(m_busNodes[m_nodeVisited + 1].m_position.X - position.X, m_busNodes[m_nodeVisited + 1].m_position.Y - position.Y));
+                rotation = (float)(Math.Atan2(direction.Y, direction.X) * 180 / Math.PI);
                 m_state = State.Moves;
             }
 
@@ -106,8 +106,8 @@ namespace SpriteMoveSep19.AiCars
                     }
                     else if (m_busNodes[m_nodeVisited].m_type == BusNode.Type.TurnPoint)
                     {
-                        dist = Vector2.Normalize(new Vector2(m_busNodes[m_nodeVisited + 1].m_position.X - position.X, m_busNodes[m_nodeVisited + 1].m_position.Y - position.Y));
-                        rotation = (float)(Math.Atan2(dist.Y, dist.X) * 180 / Math.PI);
+                        direction = Vector2.Normalize(new Vector2(m_busNodes[m_nodeVisited + 1].m_position.X - position.X, m_busNodes[m_nodeVisited + 1].m_position.Y - position.Y));
+                        rotation = (float)(Math.Atan2(direction.Y, direction.X) * 180 / Math.PI);
                     }
                 }
 
@@ -124,8 +124,8 @@ namespace SpriteMoveSep19.AiCars
                 if (m_waitTime > 0) m_waitTime--;
                 else
                 {
-                    dist = Vector2.Normalize(new Vector2(m_busNodes[m_nodeVisited + 1].m_position.X - position.X, m_busNodes[m_nodeVisited + 1].m_position.Y - position.Y));
-                    rotation = (float)(Math.Atan2(dist.Y, dist.X) * 180 / Math.PI);
+                    direction = Vector2.Normalize(new Vector2(m_busNodes[m_nodeVisited + 1].m_position.X - position.X, m_busNodes[m_nodeVisited + 1].m_position.Y - position.Y));
+                    rotation = (float)(Math.Atan2(direction.Y, direction.X) * 180 / Math.PI);
                     m_state = State.Moves;
                 }
             }

@@ -34,8 +34,8 @@ namespace SpriteMoveSep19.Physics
 
 		public void Update(GameTime gameTime)
 		{
-            float TIMER = (float)gameTime.ElapsedGameTime.TotalSeconds;
-            timer -= TIMER;
+            float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            timer -= elapsedTime;
 			CalcForce();
             // One-shot forces act on a single update.
             ListOfForces.Clear();
