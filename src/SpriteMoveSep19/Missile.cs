@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 namespace SpriteMoveSep19
 {
     /// <summary>
-    /// Rotation and calcAngle are both in degrees. The constant 57.29577951308232 is 180/π.
+    /// Rotation and calcAngle are both in degrees.
     /// </summary>
     class Missile : SceneObject
     {
@@ -60,11 +60,11 @@ namespace SpriteMoveSep19
 
         private void ChaseFire(Vector2 Target)
         {
-            float m_Angle = calcAngle(Target);
+            float targetAngle = calcAngle(Target);
 
             // The turn is a fixed 4-degree step toward the target angle the short way round.
             // Near the target angle, rotation alternates around it.
-            if(MathHelper.WrapAngle(MathHelper.ToRadians(m_Angle - rotation)) >= 0)
+            if(MathHelper.WrapAngle(MathHelper.ToRadians(targetAngle - rotation)) >= 0)
             {
                 rotation = rotation + TURN_SPEED;
             }
@@ -80,9 +80,7 @@ namespace SpriteMoveSep19
         {
             float yValue = point.Y - position.Y;
             float xValue = point.X - position.X;
-            float turn = (float)(Math.Atan2(yValue, xValue) * 57.29577951308232);
-
-            return turn;
+            return (float)(Math.Atan2(yValue, xValue) * 180 / Math.PI);
         }
     }
 }
