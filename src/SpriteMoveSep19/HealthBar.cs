@@ -65,7 +65,7 @@ namespace SpriteMoveSep19
 
             // Width is 380 pixels at 100 health, scaled linearly; at 40 health it is 152. Negative
             // health gives a negative width.
-            spriteBatch.Draw(texture, new Rectangle(-texture.Width / 2 + 20, 100, (int)(380 * healthAmount / 100), 30), visableRectangle, Color.White);
+            spriteBatch.Draw(texture, new Rectangle(-texture.Width / 2 + 20, 100, 380 * healthAmount / 100, 30), visableRectangle, Color.White);
            
 
             spriteBatch.End();

@@ -83,7 +83,7 @@ namespace SpriteMoveSep19
         {
             spriteBatch.Begin(SpriteSortMode.Immediate, null, null, null, null, null, matrix * camera.transformMatrix);
             // Width is 380 pixels at 100 heat; at 99 it is 376.
-            spriteBatch.Draw(texture, new Rectangle(-texture.Width / 2 + 20, 130, (int)(380 * heatAmount / 100), 30), visableRectangle, Color.White);
+            spriteBatch.Draw(texture, new Rectangle(-texture.Width / 2 + 20, 130, 380 * heatAmount / 100, 30), visableRectangle, Color.White);
            
             spriteBatch.End();
         }
