@@ -43,13 +43,11 @@ namespace SpriteMoveSep19
         List<Bullet> listOfBullets = new List<Bullet>();
         List<Bolt> listOfBolts = new List<Bolt>();
         public GunState gunstate = GunState.Shell;
-        Game _game;
 
         public TankGun(Game game, string textureName, Camera camera)
             : base(game, textureName, new Vector2(100, 100), camera, "")
         {
             laser = new Laser(game, textureName, camera, 0f);
-            _game = game;   
         }
         public override void LoadContent()
         {
@@ -119,7 +117,7 @@ namespace SpriteMoveSep19
 
             foreach (Bolt b in ListOfBolts)
             {
-                b.Draw(_game, spriteBatch, camera);
+                b.Draw(game, spriteBatch, camera);
             }
             base.Draw(spriteBatch);
         }
@@ -133,11 +131,11 @@ namespace SpriteMoveSep19
         {
             if (gunstate == GunState.Shell)
             {
-                listOfBullets.Add(new Bullet(_game, "bullet", camera, this.rotation, startPos));
+                listOfBullets.Add(new Bullet(game, "bullet", camera, this.rotation, startPos));
             }
             else if(gunstate == GunState.Laser)
             {
-                listOfBolts.Add(new Bolt(_game, this.position, mouseWorldPos, 5f, 10, true));
+                listOfBolts.Add(new Bolt(game, this.position, mouseWorldPos, 5f, 10, true));
                
             }
             else if(gunstate == GunState.MachineGun)
@@ -151,7 +149,7 @@ namespace SpriteMoveSep19
         /// </summary>
         public void AIFire(Vector2 startPos)
         {
-            listOfBullets.Add(new Bullet(_game, "bullet", camera, this.rotation, startPos));
+            listOfBullets.Add(new Bullet(game, "bullet", camera, this.rotation, startPos));
         }
     }
 }

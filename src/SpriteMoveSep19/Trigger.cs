@@ -25,8 +25,6 @@ namespace SpriteMoveSep19
         bool isOnce = false;
         bool isTriggered = false;
 
-        Vector2 position;
-        SpriteFont font;
         SpriteBatch batch;
         TriggerType typeIs = TriggerType.once;
         SceneObject triggerObject;
@@ -37,8 +35,6 @@ namespace SpriteMoveSep19
 
         float aliveTime;
         float timeElapsed;
-
-        Camera camera;
 
         public Trigger(Game game, Vector2 _position, Camera _camera, float size, TriggerType type, string message, Color _color, float _aliveTime )
             : base(game, "building", _position, _camera, "")
