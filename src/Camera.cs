@@ -27,10 +27,10 @@ class Camera
         set { cameraRotation = value; }
     }
 
-    public void MoveCamera(Vector2 amount) //updating cameraPostion
+    public void MoveCamera(Vector2 position) //updating cameraPostion
     {
         // Sets the position outright instead of adding to it.
-        cameraPosition = amount;
+        cameraPosition = position;
     }
 
     /// <summary>

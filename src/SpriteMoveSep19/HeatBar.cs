@@ -16,7 +16,7 @@ namespace SpriteMoveSep19
         const int HEAT_MAX_ADD_AMOUNT = 33;
         const int HEAT_LOSS_AMOUNT = 10;
         public bool canFire = false;
-        public int amount = 66;
+        public int fireHeatLimit = 66;
 
 
         public HeatBar(Game game, String textureName, Camera camera, Vector2 startPos)
@@ -47,7 +47,7 @@ namespace SpriteMoveSep19
 
             // Firing is allowed while heat is at or below 66; the check runs before negative heat
             // is clamped.
-            if (heatAmount <= amount)
+            if (heatAmount <= fireHeatLimit)
             {
                 canFire = true;
             }

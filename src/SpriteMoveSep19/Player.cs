@@ -146,16 +146,16 @@ namespace SpriteMoveSep19
                     if (heatBar.canFire)
                     {
                         gun.Fire(position, worldPosition);
-                        // A laser shot adds 100 heat and any other shot adds 33. The amount is set
-                        // before AddHeat.
+                        // A laser shot adds 100 heat and any other shot adds 33. The firing limit is
+                        // set before AddHeat.
                         if (gun.gunstate == GunState.Laser)
                         {
-                            heatBar.amount = 1;
+                            heatBar.fireHeatLimit = 1;
                             heatBar.AddHeat(100);
                         }
                         else
                         {
-                            heatBar.amount = 66;
+                            heatBar.fireHeatLimit = 66;
                             heatBar.AddHeat(33);
                         }
                     }
