@@ -21,7 +21,7 @@ namespace SpriteMoveSep19.Physics
 		public Vector2 position;
         public float timer = TIMER;
 		float velocity;
-        float inc = 0f;
+        float dragFactor = 0f;
 		public PhysicsObject(float _mass)
 		{
 			mass = _mass;
@@ -44,11 +44,11 @@ namespace SpriteMoveSep19.Physics
 			airFriction = new Friction(0.6f, velocity);
             // The drag factor stays within 0 to 1. Growing by 0.0004 per update, it reaches 1
             // after 2500 updates.
-            inc = MathHelper.Clamp(inc, 0f, 1f);
-			Vector2 fricVector = -forcesCombined*inc;
-			// The drag is the combined force reversed and scaled, so it grows as inc rises.
+            dragFactor = MathHelper.Clamp(dragFactor, 0f, 1f);
+			Vector2 fricVector = -forcesCombined*dragFactor;
+			// The drag is the combined force reversed and scaled, so it grows as dragFactor rises.
 			AddForce(new Force(1, fricVector));
-            inc += 0.0004f; //drag over time
+            dragFactor += 0.0004f; //drag over time
             // add friction to velocity with memory to slow it down gradually.
 			position = weight.WeightVector + constForceCombined + forcesCombined;
 		}
