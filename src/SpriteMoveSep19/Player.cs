@@ -91,7 +91,8 @@ namespace SpriteMoveSep19
             KeyboardState state = Keyboard.GetState();
             MouseState mouseState = Mouse.GetState();
             // Inverting the camera transform maps a screen pixel to world coordinates.
-            worldPosition = Vector2.Transform(new Vector2(mouseState.X, mouseState.Y), Matrix.Invert(camera.transformMatrix));
+            mousPos = new Vector2(mouseState.X, mouseState.Y);
+            worldPosition = Vector2.Transform(mousPos, Matrix.Invert(camera.transformMatrix));
             float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
             timer -= elapsedTime;
             gun.position = position;
@@ -112,7 +113,6 @@ namespace SpriteMoveSep19
 
             PS.Update(gameTime);
             PS.camera = camera;
-            mousPos = new Vector2(mouseState.X, mouseState.Y);
             if (m_inABus == false)
             {
                 // Keeps velocity within plus or minus m_speed.
