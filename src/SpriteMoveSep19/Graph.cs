@@ -68,7 +68,6 @@ namespace SpriteMoveSep19
             int myPos = location;
 
             List<int> frontier = new List<int>();
-            List<int> pathToGoal = new List<int>();
 
            
           
@@ -96,7 +95,6 @@ namespace SpriteMoveSep19
                 // gives breadth-first order.
                 frontier.RemoveAt(0);
                 myPos = frontier[0];
-                pathToGoal.Add(myPos);
  
                }
 
